@@ -280,18 +280,15 @@ namespace TorvaRio.Math
 
         /// <summary>
         /// Picks the split method by whether the cell has any edges yet; only the non-empty path
-        /// reports the neighbours that were crossed. The copy g made here is discarded.
+        /// reports the neighbours that were crossed.
         /// </summary>
         static VoronoiGraph SplitCell(VoronoiGraph g0, int split_cell_index, V2 new_point, V2? line_o, out int ngb0, out V2 isect0, out int ngb1, out V2 isect1)
         {
             ngb0 = ngb1 = -1;
             isect0 = isect1 = V2.zero;
 
-            var g = AllocateCopy(g0, g0.Cells.Length + 1);
-            int new_cell_index = g.Cells.Length - 1;
-
             var split_cell = g0.Cells[split_cell_index];
-            
+
             if (split_cell.Edges.Length == 0)
             {
                 return SplitEmptyCell(g0, split_cell_index, new_point);
@@ -373,11 +370,11 @@ namespace TorvaRio.Math
 
             // Each half keeps the old edges on its own site's side of the new edge, plus the new
             // edge that faces the other half.
-            var c0 = CreateSplittedCell(g, split_cell, new_edge_i, split_cell.Point.Value, g.Cells.Length - 1, split_cell_index);
-            var c1 = CreateSplittedCell(g, split_cell, new_edge_i, new_point, split_cell_index, g.Cells.Length - 1);
+            var c0 = CreateSplittedCell(g, split_cell, new_edge_i, split_cell.Point.Value, new_cell_index, split_cell_index);
+            var c1 = CreateSplittedCell(g, split_cell, new_edge_i, new_point, split_cell_index, new_cell_index);
 
             g.Cells[split_cell_index] = c0;
-            g.Cells[g.Cells.Length - 1] = c1;
+            g.Cells[new_cell_index] = c1;
 
             FixNeighborAdjacencies(g, c0);
             FixNeighborAdjacencies(g, c1);
@@ -626,14 +623,12 @@ namespace TorvaRio.Math
         /// </summary>
         static V2? IntersectLineWithEdge(V2 line_o, V2 line_d, VoronoiEdge e, VoronoiGraph g)
         {
-            var o1 = line_o;
-            var d1 = line_d;
             var o2 = e.P0(g);
             var d2 = (e.P1(g) - e.P0(g));
 
             var w = new V2(
-                d1.y,
-                -d1.x
+                line_d.y,
+                -line_d.x
                 );
 
             double t2 = V2.Dot(d2, w);
@@ -641,7 +636,7 @@ namespace TorvaRio.Math
             // A parallel edge has no single intersection.
             if (t2 == 0d) return null;
 
-            var Ad = o1 - o2;
+            var Ad = line_o - o2;
 
             double t1 = V2.Dot(Ad, w) / t2;
 
@@ -658,12 +653,8 @@ namespace TorvaRio.Math
         /// </summary>
         static bool IntersectLineWithVertex(V2 line_o, V2 line_d, V2 vp)
         {
-            var o1 = line_o;
-            var d1 = line_d;
-            var p = vp;
-
-            var t = V2.Dot(p - o1, d1) / V2.Dot(d1, d1);
-            var pt = o1 + d1 * t;
+            var t = V2.Dot(vp - line_o, line_d) / V2.Dot(line_d, line_d);
+            var pt = line_o + line_d * t;
 
             return (pt - vp).magnitude < EPSILON;
         }
@@ -707,9 +698,8 @@ namespace TorvaRio.Math
         static int AddEdgeToGraph(VoronoiGraph g0, V2 p0, V2 p1, bool p0_inf, bool p1_inf)
         {
             var edge = CreateEdgeObj(g0, p0, p1, p0_inf, p1_inf);
-            var list = g0.Edges;
             g0.Edges.Add(edge);
-            return list.Count - 1;
+            return g0.Edges.Count - 1;
         }
 
         static void ReplaceEdgeInGraph(VoronoiGraph g0, int index, V2 p0, V2 p1, bool p0_inf, bool p1_inf)
