@@ -191,9 +191,9 @@ namespace TorvaRio.Math
         /// </summary>
         static bool ValidCell(VoronoiGraph g0, VoronoiCell c)
         {
-            foreach (int ege in c.Edges)
+            foreach (int e_i in c.Edges)
             {
-                var e = g0.Edges[ege];
+                var e = g0.Edges[e_i];
 
                 if ((e.P0(g0) - e.P1(g0)).magnitude < EPSILON)
                 {
@@ -602,17 +602,17 @@ namespace TorvaRio.Math
                 }
             }
 
-            foreach (var ing in ints)
+            foreach (var eint in ints)
             {
-                var angle = V2.Dot(ing.intersection_pos - p, d);
+                var angle = V2.Dot(eint.intersection_pos - p, d);
 
                 if (angle > EPSILON)
                 {
-                    i0 = ing;
+                    i0 = eint;
                 }
                 else
                 {
-                    i1 = ing;
+                    i1 = eint;
                 }
             }
         }
