@@ -33,12 +33,6 @@ namespace VoronoiExample
 
             foreach (var cell in g.Cells)
             {
-                // A snapshot returned after a failed point can hold a slot not filled yet.
-                if (cell == null)
-                {
-                    continue;
-                }
-
                 Console.WriteLine("Cell {0} at {1}", cell.I, Format(cell.Point.Value, false));
 
                 for (int j = 0; j < cell.Edges.Length; j++)

@@ -75,7 +75,7 @@ namespace TorvaRio.Tests
         }
 
         [Fact]
-        public void GenerateLogsAPointThatCannotBeAddedAndReturnsTheLastSnapshot()
+        public void GenerateLogsAPointThatCannotBeAddedAndReturnsTheDiagramBeforeIt()
         {
             var backend = new RecordingBackend();
             Dbg.Backend = backend;
@@ -85,7 +85,7 @@ namespace TorvaRio.Tests
                 var g = VoronoiGen.Generate(new[] { new Vector2(-1, -3), new Vector2(0, 1), new Vector2(0, 1), new Vector2(-1, -1), new Vector2(1, 0) });
 
                 Assert.Contains(backend.Messages, m => m.StartsWith("VoronoiGen ERROR "));
-                Assert.Same(VoronoiGen.GenHistory.Last(), g);
+                Assert.Equal(new[] { 0, 1, 2, 3 }, g.Cells.Select(c => c.I));
             }
             finally
             {

@@ -50,8 +50,8 @@ namespace TorvaRio.Math
 
         /// <summary>
         /// Requires at least one point: points[0] seeds the first cell, so an empty array throws.
-        /// If adding a point fails, the last recorded snapshot is returned instead of a partial
-        /// graph.
+        /// If adding a point fails, the diagram of the points before it is returned instead of a
+        /// partial graph.
         /// </summary>
         public static VoronoiGraph Generate(Vector2[] _points)
         {
@@ -90,7 +90,7 @@ namespace TorvaRio.Math
                 catch (Exception ex)
                 {
                     log.Error(ex.ToString());
-                    return GenHistory[GenHistory.Count - 1];
+                    return g;
                 }
 
                 GenHistory.Add(g);
